@@ -2,7 +2,6 @@ namespace DevExpress.XtraEditors.Controls {
 	using System.Windows.Forms;
 	using System.Drawing.Design;
 	using System.Xml.Serialization;
-	using DevExpress.Accessibility;
 	using DevExpress.Utils;
 
 	/// <summary>

@@ -2,7 +2,6 @@ namespace DevExpress.XtraEditors.Controls {
 	using System.Windows.Forms;
 	using System.ComponentModel;
 	using System.Drawing.Drawing2D;
-	using DevExpress.Accessibility;
 	using DevExpress.Utils;
 
 	/// <summary>

@@ -35,13 +35,15 @@ namespace DevExpress.XtraEditors.Repository {
 			// one.
 			get {
 				if (Site != null) return Site.Name;
-				return name;
+				return IdCore != null ? IdCore : name;
 			}
 			set {
 				// Null is stored as an empty string, so Name never returns null for an unsited
 				// item.
 				if (value == null) value = string.Empty;
 				name = value;
+				// A rename goes through IdCore, so the owning repository checks the new name.
+				IdCore = value;
 			}
 		}
 

@@ -5,7 +5,6 @@ using System.Drawing.Drawing2D;
 using System.ComponentModel;
 using DevExpress.Utils;
 using DevExpress.Utils.Drawing;
-using DevExpress.Accessibility;
 
 using DevExpress.XtraEditors.Persistent;
 using DevExpress.XtraEditors.Controls;
@@ -169,6 +168,9 @@ namespace DevExpress.XtraEditors.ViewInfo {
 		/// </summary>
 		protected virtual void SquizeFocusRect() {
 			focusRect.Inflate(-1, -1);
+		}
+		protected void ClearFocusRect() {
+			focusRect = Rectangle.Empty;
 		}
 		protected virtual void CalcFocusRect(Rectangle rect) {
 			if(Focused) {
