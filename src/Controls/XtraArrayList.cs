@@ -87,7 +87,7 @@ namespace DevExpress.XtraEditors.Controls {
 		}
 
 		public override void InsertRange(int index, System.Collections.ICollection c) {
-			int count = Count;
+			int count = Count, start = Count;
 			int i = index;
 
 			if (MessageCenter != null) MessageCenter.BeginUpdate();
@@ -99,7 +99,7 @@ namespace DevExpress.XtraEditors.Controls {
 				count = Count;
 				i++;
 			}
-			if (count != Count) {
+			if (start != Count) {
 				if (MessageCenter != null) {
 					MessageCenter.RaiseChanged(this, "InsertRange");
 					MessageCenter.EndUpdate();
