@@ -29,7 +29,7 @@ public class ListTests {
 		Assert.Equal(-1, items.Add((object)b));
 		items.Clear();
 		items.RemoveAt(0);
-		Assert.Equal(1, items.Count);
+		Assert.Single(items);
 
 		ChangeMessages messages = new ChangeMessages();
 		Assert.Null(messages.MessageCenter);
@@ -48,9 +48,9 @@ public class ListTests {
 		Assert.Equal(2, list.Count);
 		Assert.Equal("5;", log);
 		list.RemoveRange(1, 5);
-		Assert.Equal(1, list.Count);
+		Assert.Single(list);
 		list.InsertRange(0, new object[] { null, 4 });
-		Assert.Equal(1, list.Count);
+		Assert.Single(list);
 		Assert.Equal("5;3;", log);
 		list.InsertRange(0, new object[] { 5, null, 6 });
 		Assert.Equal(2, list.Count);

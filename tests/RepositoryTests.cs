@@ -48,7 +48,7 @@ public class RepositoryTests {
 		repository.Dispose();
 		Assert.Null(second.Site);
 		Assert.Null(plain.Site);
-		Assert.Equal(0, container.Components.Count);
+		Assert.Empty(container.Components);
 	}
 
 	[Fact]
