@@ -34,11 +34,11 @@ namespace DevExpress.Utils {
 			VisualStyleRenderer renderer = WXPaint.Painter.GetRenderer(GetElement(e.State, e.Enabled));
 			Rectangle bounds = e.Bounds;
 			// The edges are as wide as a native text box's client edge.
-			int left = SystemInformation.Border3DSize.Width, right = left, top = SystemInformation.Border3DSize.Height, bottom = top;
+			int w = SystemInformation.Border3DSize.Width, h = SystemInformation.Border3DSize.Height;
 			bool l = (e.BorderSides & Border3DSide.Left) != 0, t = (e.BorderSides & Border3DSide.Top) != 0, r = (e.BorderSides & Border3DSide.Right) != 0, b = (e.BorderSides & Border3DSide.Bottom) != 0;
-			Rectangle box = Rectangle.FromLTRB(bounds.Left - (l ? 0 : left), bounds.Top - (t ? 0 : top), bounds.Right + (r ? 0 : right), bounds.Bottom + (b ? 0 : bottom));
+			Rectangle box = Rectangle.FromLTRB(bounds.Left - (l ? 0 : w), bounds.Top - (t ? 0 : h), bounds.Right + (r ? 0 : w), bounds.Bottom + (b ? 0 : h));
 			renderer.DrawBackground(e.Graphics, box, bounds);
-			Rectangle content = Rectangle.FromLTRB(bounds.Left + (l ? left : 0), bounds.Top + (t ? top : 0), bounds.Right - (r ? right : 0), bounds.Bottom - (b ? bottom : 0));
+			Rectangle content = Rectangle.FromLTRB(bounds.Left + (l ? w : 0), bounds.Top + (t ? h : 0), bounds.Right - (r ? w : 0), bounds.Bottom - (b ? h : 0));
 			if(e.BackBrush != null) DevExpress.Utils.Paint.XPaint.Graphics.FillRectangle(e.Graphics, PainterBaseEdit.GetBackBrush(e.BackBrush, e.Enabled), content);
 			content.Inflate(-e.Indent, -e.Indent);
 			return content;

@@ -7,15 +7,13 @@ namespace DevExpress.Utils.About {
 	/// The about box: the product name and the version of the assembly that holds the given type.
 	/// </summary>
 	public class frmAbout : Form {
-		Label label;
-
 		public frmAbout(string productName, Type type) {
 			Text = "About " + productName;
 			FormBorderStyle = FormBorderStyle.FixedDialog;
 			MaximizeBox = MinimizeBox = ShowInTaskbar = false;
 			StartPosition = FormStartPosition.CenterScreen;
 			ClientSize = new Size(280, 80);
-			label = new Label();
+			Label label = new Label();
 			label.Dock = DockStyle.Fill;
 			label.TextAlign = ContentAlignment.MiddleCenter;
 			label.Text = productName + Environment.NewLine + "Version " + type.Assembly.GetName().Version;
