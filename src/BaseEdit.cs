@@ -30,11 +30,12 @@ namespace DevExpress.XtraEditors {
 		protected override void OnHandleCreated(EventArgs e) {
 			base.OnHandleCreated (e);
 			// This Graphics object lives as long as the handle and is used only to measure auto
-			// height; it is dropped when the handle is destroyed.
+			// height; it is disposed when the handle is destroyed.
 			innerGraphics = CreateGraphics();
 		}
 		protected override void OnHandleDestroyed(EventArgs e) {
 			base.OnHandleDestroyed (e);
+			if(innerGraphics != null) innerGraphics.Dispose();
 			innerGraphics = null;
 		}
 		protected Graphics innerGraphics = null;
@@ -398,9 +399,21 @@ namespace DevExpress.XtraEditors {
 			get {
 				return PropertiesCore;
 			} 
-			// Assigning null throws here, because RaiseChanged is called on the new value.
+			// Assigning null throws here, because the handlers are hooked on the new value. The
+			// painter and view info are rebuilt from the new settings.
 			set {
+				PropertiesCore.iChanged -= new DevExpress.XtraEditors.Controls.PropertiesChangedEventHandler(PropertiesChanged);
+				PropertiesCore.iValueChanged -= new DevExpress.XtraEditors.Controls.ValueChangedEventHandler(ValChanged);
+				PropertiesCore.iValidate -= new DevExpress.XtraEditors.Controls.ValidateEventHandler(ValidateCore);
 				PropertiesCore = value;
+				PropertiesCore.iChanged += new DevExpress.XtraEditors.Controls.PropertiesChangedEventHandler(PropertiesChanged);
+				PropertiesCore.iValueChanged += new DevExpress.XtraEditors.Controls.ValueChangedEventHandler(ValChanged);
+				PropertiesCore.iValidate += new DevExpress.XtraEditors.Controls.ValidateEventHandler(ValidateCore);
+				Painter = PropertiesCore.CreatePainter();
+				viewInfo = PropertiesCore.CreateViewInfo();
+				viewInfo.StartUseRegion();
+				SetupViewInfo();
+				SyncEditValueToViewInfo();
 				PropertiesCore.MessageCenter.RaiseChanged(this, "Itself");
 			}
 		}
@@ -611,8 +624,8 @@ namespace DevExpress.XtraEditors {
 			int dt = Environment.TickCount;
 			// The click window and counter restart only when the previous press is older than
 			// DoubleClickTime, so lastMouseDownTime holds the first press of a series, not the
-			// latest one.
-			if(dt - lastMouseDownTime > SystemInformation.DoubleClickTime) {
+			// latest one. The unsigned difference stays right when TickCount wraps to negative.
+			if((uint)(dt - lastMouseDownTime) > SystemInformation.DoubleClickTime) {
 				lastMouseDownTime = Environment.TickCount;
 				mouseClicks = 0;
 			}

@@ -111,6 +111,11 @@ public class EditorTests {
 		edit.Text = "abc";
 		Assert.Equal("changed abc;item 1234.56>abc;edit;", log);
 		Assert.Equal("abc", edit.EditValue);
+		// Settings assigned after construction take over the editor's value handling.
+		BaseEdit other = new BaseEdit();
+		other.Properties = new DevExpress.XtraEditors.Persistent.PersistentBaseEdit();
+		other.EditValue = 1;
+		Assert.True(other.IsModified);
 	}
 
 	[Fact]

@@ -40,7 +40,11 @@ public class RepositoryTests {
 		Assert.False(first.Connect(this));
 		Assert.False(repository.Items.Remove(first));
 		Assert.True(first.Disconnect(this));
+		// In one batch the removal applies to the removed item only, not to the renamed one.
+		repository.Items.MessageCenter.BeginUpdate();
 		Assert.True(repository.Items.Remove(first));
+		second.Name = "Other";
+		repository.Items.MessageCenter.EndUpdate();
 		Assert.Null(first.Site);
 		Assert.Equal(3, container.Components.Count);
 

@@ -74,6 +74,11 @@ public class SettingsTests {
 		Assert.Equal(0, center.RecursionDepth);
 		center.RaiseChanged(this, "B");
 		Assert.Equal("[A;EndUpdate;][B;]", batches);
+		// A listener that throws does not leave the centre stuck in an update.
+		XtraMessageCenter failing = new XtraMessageCenter();
+		failing.Changed += delegate { throw new System.InvalidOperationException(); };
+		Assert.Throws<System.InvalidOperationException>(delegate { failing.RaiseChanged(this, "C"); });
+		Assert.Equal(0, failing.RecursionDepth);
 	}
 
 	[Fact]

@@ -50,7 +50,7 @@ namespace DevExpress.XtraEditors.Controls {
 		/// The font is serialized only when it differs from the 8-point default.
 		/// </summary>
 		internal bool ShouldSerializeFont() {
-			return !Font.Equals(new Font("Microsoft Sans Serif", 8));
+			using(Font defaultFont = new Font("Microsoft Sans Serif", 8)) return !Font.Equals(defaultFont);
 		}
 
 		public Font Font {

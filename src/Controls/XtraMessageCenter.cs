@@ -38,8 +38,8 @@ namespace DevExpress.XtraEditors.Controls {
 					// The update stays open during the listener call. A change a listener raises
 					// from inside the handler is queued rather than sent again re-entrantly.
 					BeginUpdate();
-					h(sender, pe);
-					CancelUpdate();
+					try { h(sender, pe); }
+					finally { CancelUpdate(); }
 				}
 				// The queue is cleared even when there are no listeners. Messages listeners queued
 				// during the callback are cleared along with the rest.

@@ -75,8 +75,9 @@ namespace DevExpress.XtraEditors.Manager {
 			// The list file sits in the Windows system directory; if it is absent, the outer catch
 			// leaves only the built-in TextEdit entry.
 			string fileName = System.Environment.SystemDirectory + "\\DevExpress.XtraEditors.List.Xml";
+			XmlTextReader r = null;
 			try {
-				XmlTextReader r = new XmlTextReader(fileName);
+				r = new XmlTextReader(fileName);
 				// External entities and DTDs are not resolved while the list file is read.
 				r.XmlResolver = null;
 				while (r.Read()) {
@@ -101,6 +102,7 @@ namespace DevExpress.XtraEditors.Manager {
 					}
 				}
 			} catch { }
+			finally { if (r != null) r.Close(); }
 			// Second pass: any entry that throws while its icon is resolved is removed, and i is
 			// stepped back so the next entry is not skipped.
 			for (i = 0 ; i < items.Count ; i ++) {

@@ -57,15 +57,15 @@ namespace DevExpress.XtraEditors.Repository {
 			for (int i = 0; i < e.Messages.Count; i++) {
 				RepositoryItem item = e.Messages[i].Sender as RepositoryItem;
 				if (item != null) {
-					if (e.IsExists("Insert")) {
+					if (e.Messages[i].Name == "Insert") {
 						if (Container != null) Container.Add(item);
 						RaiseEditorAdded(item);
 					}
-					if (e.IsExists("Remove")) {
+					if (e.Messages[i].Name == "Remove") {
 						if (Container != null) Container.Remove(item);
 					}
 
-					if (e.IsExists("Name")) {
+					if (e.Messages[i].Name == "Name") {
 						// An empty id gets a generated name; a duplicate id is reverted to the
 						// previous one.
 						if (item.Id == null || item.Id == "") item.IdCore = ResetItemName(item);

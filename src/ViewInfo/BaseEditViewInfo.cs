@@ -227,6 +227,7 @@ namespace DevExpress.XtraEditors.ViewInfo {
 					r.Inflate(-1, -1);
 					rgn.Exclude(r);
 					UpdateRegion.Union(rgn);
+					rgn.Dispose();
 				}
 				result = false;
 			}
