@@ -54,20 +54,19 @@ namespace DevExpress.XtraEditors {
 		}
 		protected virtual void Clicks(MouseEventArgs e) {
 		}
-		private void clicks(int clicks) {
+		private void RaiseClicks(int clicks) {
 			Point pt = PointToClient(Control.MousePosition);
 			// TickCount is a signed int that wraps after about 24.9 days; the subtraction and cast
 			// keep small differences right across the wrap.
 			int dt = (int)(Environment.TickCount - lastMouseDownTime);
-			bool send = false;
 			// A press counts only if it comes soon enough and close enough to the last counted
 			// mouse down. The allowed time shrinks with the count: DoubleClickTime / (3 -
 			// min(clicks, 2)), so with 500 ms that is 250 ms for one click and 500 ms for two or
 			// more.
 			if( dt <= SystemInformation.DoubleClickTime / (3 - Math.Min(clicks, 2)) &&
 				Math.Abs(pt.X - lastMouseDownPosition.X) < SystemInformation.DoubleClickSize.Width && 
-				Math.Abs(pt.Y - lastMouseDownPosition.Y) < SystemInformation.DoubleClickSize.Height ) send = true;
-			if( send ) Clicks(new MouseEventArgs(Control.MouseButtons, clicks, pt.X, pt.Y, 0));
+				Math.Abs(pt.Y - lastMouseDownPosition.Y) < SystemInformation.DoubleClickSize.Height )
+				Clicks(new MouseEventArgs(Control.MouseButtons, clicks, pt.X, pt.Y, 0));
 		}
 		protected bool noMouseCapture = false;
 		public virtual void Reset() {
@@ -333,7 +332,7 @@ namespace DevExpress.XtraEditors {
 		protected virtual void OnComponentRename(object sender, System.ComponentModel.Design.ComponentRenameEventArgs ce) {
 			OnUserChange("OnComponentRename", ce);
 		}
-		protected virtual void OnUserChange(string text1, object eventArgs) {
+		protected virtual void OnUserChange(string eventName, object eventArgs) {
 		}
 	#endregion
 
@@ -552,14 +551,12 @@ namespace DevExpress.XtraEditors {
 			Properties.RaiseMouseEnter(this, e);
 		}
 		/// <summary>
-		/// Only Tab, with or without modifiers, is left to dialog navigation; the low 16 bits hold
-		/// the key code, so Shift+Tab also returns false. Every other key, arrows and Enter
+		/// Only Tab, with or without modifiers, is left to dialog navigation; only the KeyCode bits
+		/// are compared, so Shift+Tab also returns false. Every other key, arrows and Enter
 		/// included, reaches the control.
 		/// </summary>
-		protected override bool IsInputKey(Keys KeyData) {
-			int key = (int)KeyData;
-			int tab = (int)Keys.Tab;
-			if((key & 0xffff) == tab) return false;
+		protected override bool IsInputKey(Keys keyData) {
+			if((keyData & Keys.KeyCode) == Keys.Tab) return false;
 			return true;
 		}
 		protected override void OnMouseMove(MouseEventArgs e) {
@@ -621,15 +618,15 @@ namespace DevExpress.XtraEditors {
 			base.OnLostFocus (e);
 		}
 		protected override void OnMouseDown(MouseEventArgs e) {
-			int dt = Environment.TickCount;
+			int tickCount = Environment.TickCount;
 			// The click window and counter restart only when the previous press is older than
 			// DoubleClickTime, so lastMouseDownTime holds the first press of a series, not the
 			// latest one. The unsigned difference stays right when TickCount wraps to negative.
-			if((uint)(dt - lastMouseDownTime) > SystemInformation.DoubleClickTime) {
+			if((uint)(tickCount - lastMouseDownTime) > SystemInformation.DoubleClickTime) {
 				lastMouseDownTime = Environment.TickCount;
 				mouseClicks = 0;
 			}
-			// The position is refreshed on every press, so the distance check in clicks compares
+			// The position is refreshed on every press, so the distance check in RaiseClicks compares
 			// against the most recent press.
 			lastMouseDownPosition = PointToClient(Control.MousePosition);
 			
@@ -653,7 +650,7 @@ namespace DevExpress.XtraEditors {
 			// The counter advances on release and is cleared after the second release, so Clicks
 			// sees 1 and then 2 and never a higher count.
 			mouseClicks++;
-			clicks(mouseClicks);
+			RaiseClicks(mouseClicks);
 			if(mouseClicks > 1) mouseClicks = 0;
 			RefreshViewInfo(true, e.X, e.Y, MouseButtons.None);
 			Properties.RaiseMouseUp(this, e);
