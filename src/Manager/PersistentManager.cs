@@ -16,12 +16,12 @@ namespace DevExpress.XtraEditors.Manager {
 	public class PersistentManagerItem {
 		internal Image	image = null;
 		internal string assembly = null;
-		internal string repostoryName = null;
+		internal string repositoryName = null;
 		internal string persistentName = null;
 		internal string editorName = null;
 		public Image Image { get { return image; } }
 		public string Assembly { get { return assembly; } }
-		public string RepositoryName { get { return repostoryName; } }
+		public string RepositoryName { get { return repositoryName; } }
 		public string PersistentName { get { return persistentName; } }
 		public string EditorName { get { return editorName; } }
 		/// <summary>
@@ -65,7 +65,7 @@ namespace DevExpress.XtraEditors.Manager {
 			item = new PersistentManagerItem();
 			if (item != null) {
 				item.assembly = "DevExpress.XtraEditors";
-				item.repostoryName = "DevExpress.XtraEditors.Repository.RepositoryItemTextEdit";
+				item.repositoryName = "DevExpress.XtraEditors.Repository.RepositoryItemTextEdit";
 				item.image = null;
 				item.editorName = "TextEdit";
 				item.persistentName = "PersistentTextEdit";
@@ -81,13 +81,12 @@ namespace DevExpress.XtraEditors.Manager {
 				// External entities and DTDs are not resolved while the list file is read.
 				r.XmlResolver = null;
 				while (r.Read()) {
-					XmlNodeType nt = r.NodeType;
 					// Only RepositoryItem elements with exactly two attributes count, read by
 					// position: first the assembly, then the repository type.
-					if (nt == XmlNodeType.Element && r.AttributeCount == 2 && r.Name == "RepositoryItem") {
+					if (r.NodeType == XmlNodeType.Element && r.AttributeCount == 2 && r.Name == "RepositoryItem") {
 						item = new PersistentManagerItem();
 						item.assembly = r[0];
-						item.repostoryName = r[1];
+						item.repositoryName = r[1];
 						item.image = null;
 						try {
 							p = item.CreatePersistent();
@@ -116,9 +115,9 @@ namespace DevExpress.XtraEditors.Manager {
 							if (attr != null && attr is ToolboxItemAttribute) {
 								Type t = (attr as ToolboxItemAttribute).ToolboxItemType;
 								if (t != null) {
-									ToolboxItem item1 = System.Activator.CreateInstance(t) as ToolboxItem;
-									if (item1 != null) {
-										items[i].image = item1.Bitmap;
+									ToolboxItem toolboxItem = System.Activator.CreateInstance(t) as ToolboxItem;
+									if (toolboxItem != null) {
+										items[i].image = toolboxItem.Bitmap;
 									}
 								}
 							}
