@@ -8,7 +8,7 @@ namespace DevExpress.XtraEditors.Repository {
 
 	[ToolboxItem(false), DesignTimeVisible(false)]
 	public class RepositoryItem : Component, ISupportInitialize {
-		private string idCoreCore = null;
+		private string id = null;
 		internal event EventHandler NameChanged;
 		protected PersistentBaseEdit PropertiesCore;
 		private System.Collections.ArrayList links;
@@ -110,14 +110,14 @@ namespace DevExpress.XtraEditors.Repository {
 		internal string IdCore {
 			get { 
 				if (Site != null && Site.Name != null) return Site.Name;
-				return idCoreCore; 
+				return id; 
 			}
 			// The previous id is kept in lastName so a rename rejected as a duplicate can be
 			// undone; NameChanged is raised only on a real change.
 			set {
-				if (idCoreCore != value) {
-					lastName = idCoreCore; 
-					idCoreCore = value;
+				if (id != value) {
+					lastName = id; 
+					id = value;
 					if (NameChanged != null) NameChanged(this, new EventArgs());
 				}
 			}

@@ -10,12 +10,11 @@ namespace DevExpress.XtraEditors.Repository {
 	/// owner can react.
 	/// </summary>
 	public class RepositoryItems : XtraArrayList {
-		internal void itemNameChanged(object sender, EventArgs e) {
+		internal void ItemNameChanged(object sender, EventArgs e) {
 			MessageCenter.RaiseChanged(sender, "Name");
 		}
 		public RepositoryItem Add(string name) {
-			PersistentBaseEdit edit = PersistentManager.CreatePersistent(name);
-			return Add(edit);
+			return Add(PersistentManager.CreatePersistent(name));
 		}
 		public RepositoryItem Add(PersistentBaseEdit pers) { 
 			if (pers == null) return null;
@@ -23,7 +22,7 @@ namespace DevExpress.XtraEditors.Repository {
 			RepositoryItem item = pers.CreateRepositoryItem();
 			if (item != null) {
 				base.Add(item);
-				item.NameChanged += new EventHandler(itemNameChanged);
+				item.NameChanged += new EventHandler(ItemNameChanged);
 				// Setting an empty id raises NameChanged, which lets the owning repository give
 				// the item a unique generated name.
 				item.IdCore = "";
@@ -31,11 +30,11 @@ namespace DevExpress.XtraEditors.Repository {
 			return item;
 		}
 		public bool Remove(int idx) { return idx >= 0 && idx < Count && Remove(this[idx]); }
-		public bool Remove(RepositoryItem pci) { 
+		public bool Remove(RepositoryItem item) { 
 			// An item still connected to a control, or not in this list, is never removed.
-			if (pci == null || IndexOf(pci) < 0 || pci.Links > 0) return false;
-			pci.NameChanged -= new EventHandler(itemNameChanged);
-			base.Remove(pci);
+			if (item == null || IndexOf(item) < 0 || item.Links > 0) return false;
+			item.NameChanged -= new EventHandler(ItemNameChanged);
+			base.Remove(item);
 			return true;
 		}
 		public new RepositoryItem this[int index]{
@@ -57,6 +56,6 @@ namespace DevExpress.XtraEditors.Repository {
 				return null;
 			}
 		}
-		public void AddRange(RepositoryItem[] pers) { base.AddRange(pers); }
+		public void AddRange(RepositoryItem[] items) { base.AddRange(items); }
 	}
 }
