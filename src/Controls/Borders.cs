@@ -149,22 +149,22 @@ namespace DevExpress.XtraEditors.Controls {
 		/// at the corners, and the side drawn later wins there.
 		/// </summary>
 		private static void DrawRectangle(Graphics g, Border3DSide sides, Rectangle bounds, Brush brush) {
-			Rectangle lined;
+			Rectangle strip;
 			if((sides & Border3DSide.Top) == Border3DSide.Top) {
-				lined = new Rectangle(bounds.Left, bounds.Top, bounds.Width, 1);
-				XPaint.Graphics.FillRectangle(g, brush, lined);
+				strip = new Rectangle(bounds.Left, bounds.Top, bounds.Width, 1);
+				XPaint.Graphics.FillRectangle(g, brush, strip);
 			}
 			if((sides & Border3DSide.Left) == Border3DSide.Left) {
-				lined = new Rectangle(bounds.Left, bounds.Top, 1, bounds.Height);
-				XPaint.Graphics.FillRectangle(g, brush, lined);
+				strip = new Rectangle(bounds.Left, bounds.Top, 1, bounds.Height);
+				XPaint.Graphics.FillRectangle(g, brush, strip);
 			}
 			if((sides & Border3DSide.Bottom) == Border3DSide.Bottom) {
-				lined = new Rectangle(bounds.Left, bounds.Bottom - 1, bounds.Width, 1);
-				XPaint.Graphics.FillRectangle(g, brush, lined);
+				strip = new Rectangle(bounds.Left, bounds.Bottom - 1, bounds.Width, 1);
+				XPaint.Graphics.FillRectangle(g, brush, strip);
 			}
 			if((sides & Border3DSide.Right) == Border3DSide.Right) {
-				lined = new Rectangle(bounds.Right - 1, bounds.Top, 1, bounds.Height);
-				XPaint.Graphics.FillRectangle(g, brush, lined);
+				strip = new Rectangle(bounds.Right - 1, bounds.Top, 1, bounds.Height);
+				XPaint.Graphics.FillRectangle(g, brush, strip);
 			}
 		}
 		/// <summary>

@@ -19,7 +19,7 @@ namespace DevExpress.XtraEditors.Controls {
 		Font font;
 		public event PropertiesChangedEventHandler Changed;
 
-		void changed(object sender, string name) {
+		void RaiseChanged(object sender, string name) {
 			if (Changed != null) Changed(sender, new PropertiesChangedEventArgs(sender, name));
 		}
 
@@ -62,8 +62,8 @@ namespace DevExpress.XtraEditors.Controls {
 				// Changed.
 				if (font != value) {
 					font = value;
-					changed(this, "Font");
-				};
+					RaiseChanged(this, "Font");
+				}
 			}
 		}
 		internal bool ShouldSerializeForeColor() {
@@ -76,8 +76,8 @@ namespace DevExpress.XtraEditors.Controls {
 			set {
 				if (foreColor != value) {
 					foreColor = value;
-					changed(this, "ForeColor");
-				};
+					RaiseChanged(this, "ForeColor");
+				}
 			}
 		}
 		internal bool ShouldSerializeBackColor() {
@@ -90,8 +90,8 @@ namespace DevExpress.XtraEditors.Controls {
 			set {
 				if (backColor != value) {
 					backColor = value;
-					changed(this, "BackColor");
-				};
+					RaiseChanged(this, "BackColor");
+				}
 			}
 		}
 
@@ -103,8 +103,8 @@ namespace DevExpress.XtraEditors.Controls {
 			set {
 				if (xpThemeSupport != value) {
 					xpThemeSupport = value;
-					changed(this, "XPThemeSupport");
-				};
+					RaiseChanged(this, "XPThemeSupport");
+				}
 			}
 		}
 
@@ -114,7 +114,7 @@ namespace DevExpress.XtraEditors.Controls {
 			set {
 				if (borderStyle.Value != value) {
 					borderStyle.Value = value;
-					changed(this, "BorderStyle");
+					RaiseChanged(this, "BorderStyle");
 				}
 			}
 		}
@@ -125,7 +125,7 @@ namespace DevExpress.XtraEditors.Controls {
 			set {
 				if (buttonBorderStyle.Value != value) {
 					buttonBorderStyle.Value = value;
-					changed(this, "ButtonBorderStyle");
+					RaiseChanged(this, "ButtonBorderStyle");
 				}
 			}
 		}
@@ -136,7 +136,7 @@ namespace DevExpress.XtraEditors.Controls {
 			set { 
 				if (popupBorderStyle != value) {
 					popupBorderStyle = value;
-					changed(this, "PopupBorderStyle");
+					RaiseChanged(this, "PopupBorderStyle");
 				}
 			} 
 		}

@@ -7,38 +7,38 @@ namespace DevExpress.XtraEditors.Controls {
 	public class XtraMessageCenter {
 		int updatesInProgress = 0;
 		int doChangedInProgress = 0;
-		PropertiesChangedEventHandler h = null;
+		PropertiesChangedEventHandler changedHandler = null;
 		ChangeMessages allMessages;
 		/// <summary>
-		/// Add and remove are synchronized on the instance. Dispatch in RaiseChanged reads h
-		/// without a lock.
+		/// Add and remove are synchronized on the instance. Dispatch in RaiseChanged reads
+		/// changedHandler without a lock.
 		/// </summary>
 		public event PropertiesChangedEventHandler Changed {
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)] add { h = (PropertiesChangedEventHandler)Delegate.Combine(h, value); }
-			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)] remove { h = (PropertiesChangedEventHandler)Delegate.Remove(h, value); }
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)] add { changedHandler = (PropertiesChangedEventHandler)Delegate.Combine(changedHandler, value); }
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)] remove { changedHandler = (PropertiesChangedEventHandler)Delegate.Remove(changedHandler, value); }
 		}
 		public XtraMessageCenter() {
 			this.allMessages = new ChangeMessages();
 		}
 		public void RaiseChanged(object sender, string name) {
-			ChangeMessages names = new ChangeMessages();
-			names.Add(new ChangeMessage(sender, name));
-			RaiseChanged(sender, names);
+			ChangeMessages messages = new ChangeMessages();
+			messages.Add(new ChangeMessage(sender, name));
+			RaiseChanged(sender, messages);
 		}
 		/// <summary>
 		/// Messages always go into the shared queue first. They are sent only when no update is
 		/// open, so a batch sends everything queued since BeginUpdate in one call.
 		/// </summary>
-		public void RaiseChanged(object sender, ChangeMessages names) {
+		public void RaiseChanged(object sender, ChangeMessages messages) {
 			doChangedInProgress++;
-			this.allMessages.AddRange(names);
+			this.allMessages.AddRange(messages);
 			if(updatesInProgress == 0) {
 				PropertiesChangedEventArgs pe = new PropertiesChangedEventArgs(this.allMessages);
-				if(h != null) {
+				if(changedHandler != null) {
 					// The update stays open during the listener call. A change a listener raises
 					// from inside the handler is queued rather than sent again re-entrantly.
 					BeginUpdate();
-					try { h(sender, pe); }
+					try { changedHandler(sender, pe); }
 					finally { CancelUpdate(); }
 				}
 				// The queue is cleared even when there are no listeners. Messages listeners queued
@@ -84,12 +84,10 @@ namespace DevExpress.XtraEditors.Controls {
 		/// Matches by message Name against a string argument. A non-string argument becomes null
 		/// and matches a message whose Name is null.
 		/// </summary>
-		public override int IndexOf(object Value) {
-			string name;
-			string _pName = (Value as string);
+		public override int IndexOf(object value) {
+			string name = value as string;
 			for(int n = 0; n < this.Count; n++) {
-				name = this[n].Name;
-				if(name == _pName) return n;
+				if(this[n].Name == name) return n;
 			}
 			return -1;
 		}
